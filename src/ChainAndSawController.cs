@@ -68,7 +68,7 @@ public class ChainAndSawController : MonoBehaviour {
 
     void OnCollisionEnter2D(Collision2D coll){
 
-        if (!Constants.isGameOver && sceneManger.gameState == SceneManger.GameStates.play)
+        if (!Constants.isGameOver && sceneManger.gameState == SceneManger.GameStates.playing)
         {
             // The lowercase Contains check matches any tag containing "player", in any case.
             if (coll.gameObject.tag.ToLower().Contains("Player".ToLower()))

@@ -72,7 +72,7 @@ public class ChainAndSawHorizontalController : MonoBehaviour {
 
     void OnCollisionEnter2D(Collision2D coll){
 
-        if (!Constants.isGameOver && sceneManger.gameState == SceneManger.GameStates.play)
+        if (!Constants.isGameOver && sceneManger.gameState == SceneManger.GameStates.playing)
         {
             if (coll.gameObject.tag.ToLower().Contains("Player".ToLower()))
             {

@@ -44,7 +44,7 @@ public class EnemyBulletController : MonoBehaviour {
 
 	private void OnTriggerEnter2D(Collider2D collider){
 		if(!Constants.isGameOver){
-			if(sceneManger.gameState == SceneManger.sceneState.ACTIVE){
+			if(sceneManger.gameState == SceneManger.GameStates.playing){
 				string _tagName=collider.gameObject.tag.ToString();
 				bool _leftFlag=false;
 				// The flag is false only for a y angle of exactly 180.

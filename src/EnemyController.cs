@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Collections.Generic;
-using TouchControlsKit;
 using UnityEngine;
 
 /// <summary>
@@ -109,7 +108,7 @@ public class EnemyController : MonoBehaviour
     {
         // Physics, animation and the sword collider are driven only in the play state; otherwise
         // the enemy is frozen in its game-over idle pose.
-        if (!Constants.isGameOver && sceneManager.gameState == SceneManger.GameState.play)
+        if (!Constants.isGameOver && sceneManager.gameState == SceneManger.GameStates.playing)
         {
             if (!isDead)
             {

@@ -145,7 +145,7 @@ public class LevelSceneManager : MonoBehaviour
         }
         // Six levels per page, e.g. lastLevel 8 gives page 1 and lastLevel 18 or more gives page
         // 3; the castle world never scrolls here.
-        if (Constants.selectedWorld == Constants.World.forestWorld)
+        if (Constants.selectedWorld == Constants.WORLDS.Forest)
         {
              if (lastLevel >= 0 && lastLevel <= 5) {
                  forestWorldScroll.SetPage(0);
@@ -171,7 +171,7 @@ public class LevelSceneManager : MonoBehaviour
     {
         Constants.SELECTED_LEVEL = level;
         GameObject levelObj;
-        if (Constants.selectedWorld == Constants.World.forestWorld)
+        if (Constants.selectedWorld == Constants.WORLDS.Forest)
         {
             levelObj = levelObejctList[level];
         }

@@ -1,4 +1,3 @@
-using MarchingBytes;
 using Spine.Unity;
 using System;
 using System.Collections;

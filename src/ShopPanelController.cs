@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
-using UnityEngine.Purchasing;
 
 
 public class ShopPanelController : MonoBehaviour
