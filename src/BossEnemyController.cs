@@ -358,6 +358,7 @@ public class BossEnemyController : MonoBehaviour
     {
         Collider2D[] allCollider =  this.gameObject.GetComponentsInChildren<Collider2D>();// get all collider
 		for (int i = 0; i < allCollider.Length; i++) {
+			allCollider[i].enabled = false;
 		}
     }
 
@@ -382,7 +383,7 @@ public class BossEnemyController : MonoBehaviour
 
     public void ReduceEnemyHealth(int hurt)
     {
-
+        PlayerEnemyHurtAnimation(hurt);
     }
 
     //this method mange the color decrement of every zombie after the death animation

@@ -56,7 +56,7 @@ public class EnemyBulletController : MonoBehaviour {
 				}
 
 
-				if(_tagName.Equals("player_head")||_tagName.Equals("Enemy_torso")||_tagName.Equals("player_waist")||_tagName.Equals("Player_Left_hand")||_tagName.Equals("Player_Right_hand")){
+				if(_tagName.Equals("player_head")||_tagName.Equals("player_torso")||_tagName.Equals("player_waist")||_tagName.Equals("Player_Left_hand")||_tagName.Equals("Player_Right_hand")){
 					isDestroyed=true;
 					playerHealthScript.DecreasePlayerHealth(0.1f,_leftFlag);
 					ShowPlayerHurtBlood(_leftFlag);

@@ -404,7 +404,7 @@ public class EnemyController : MonoBehaviour
 
     public void ReduceEnemyHealth(int hurt)
     {
-
+        PlayEnemyHurtAnimation(hurt, new Vector2(0, 0));
     }
 
     /// <summary>

@@ -4,14 +4,14 @@ public class GameLevelModel
 {
     string levelKey, levelStars; 
     /// <summary>
-    /// The stored stars are read with levelKey but written under "Forest_" plus levelKey; int.Parse
-    /// throws when the read value is empty.
+    /// Keeps the better result under levelKey; a level never saved counts as 0 stars.
     /// </summary>
     public void saveData(string levelKey, int stars)
     {
-            if (int.Parse(getLevelData(levelKey)) > stars)
+            string savedStars = getLevelData(levelKey);
+            if (string.IsNullOrEmpty(savedStars) || int.Parse(savedStars) < stars)
             {
-                PlayerPrefs.SetString("Forest_" + levelKey, stars.ToString());
+                PlayerPrefs.SetString(levelKey, stars.ToString());
             }
     }
 

@@ -40,7 +40,18 @@ public class LevelSceneManager : MonoBehaviour
         gameLevelModel = new GameLevelModel();
         lockSpriteName = lockSprite.name;
         
-        LoadAllLevels(levelObejctList);
+        if (Constants.selectedWorld == Constants.WORLDS.Forest)
+        {
+            LoadAllLevels(levelObejctList);
+        }
+        else
+        {
+            forestScroll.SetActive(false);
+            forestTerrain.SetActive(false);
+            castleScroll.SetActive(true);
+            castleTerrain.SetActive(true);
+            LoadAllLevels(castleObjectList);
+        }
     }
 
     /// <summary>

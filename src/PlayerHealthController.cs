@@ -89,12 +89,12 @@ public class PlayerHealthController : MonoBehaviour
 
 
     /// <summary>
-    /// Resets only the stored value; the slider keeps showing the old value until the next hit
-    /// writes to it.
+    /// Refills the health, and the slider shows it.
     /// </summary>
     public void CompletePlayerHealth()
     {
         sliderValue = 1.0f;
+        healthSlider.value = sliderValue;
     }
 
     /// <summary>

@@ -458,7 +458,7 @@ public class RangedEnemyController : MonoBehaviour
 
     public void ReduceEnemyHealth(int hurt)
     {
-
+        PlayRangedEnemyHurtAnimation(hurt, new Vector2(0, 0));
     }
 
     /// <summary>

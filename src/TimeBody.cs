@@ -28,7 +28,11 @@ public class TimeBody : MonoBehaviour {
 
     private void FixedUpdate()
     {
-        if (!Constants.isGameOver && canRecord)
+        if (isRewinding)
+        {
+            Rewind();
+        }
+        else if (!Constants.isGameOver && canRecord)
         {
             Record();
 

@@ -20,6 +20,17 @@ public class UpPositionItemController : MonoBehaviour {
         camSize = gameCamera.orthographicSize;
 
     }
+    // zooms each frame while its flag is set
+    void Update () {
+        if (shouldZoomIn)
+        {
+            ZoomIn();
+        }
+        if (shouldZoomOut)
+        {
+            ZoomOut();
+        }
+    }
     void ZoomIn()
     {
         if(gameCamera.orthographicSize >9)
