@@ -46,17 +46,8 @@ public class Player : MonoBehaviour
             return;
         }
 
-        currentState = PlayerStates.hurt;
         PushAway(isLeft);
-        TrackEntry t = skeletonAnimation.state.SetAnimation(0, "hurt", false);
-        t.Complete += delegate
-        {
-            // Only a hurt not yet replaced by another state goes back to idle.
-            if (currentState == PlayerStates.hurt)
-            {
-                PlayIdleAnimation();
-            }
-        };
+        PlayOnce(PlayerStates.hurt, "hurt", PlayIdleAnimation);
     }
 
     public void ChainAndSawHit(bool isLeft)
@@ -75,16 +66,8 @@ public class Player : MonoBehaviour
             return;
         }
 
-        currentState = PlayerStates.bigHit;
         PushAway(isLeft);
-        TrackEntry t = skeletonAnimation.state.SetAnimation(0, "bigHit", false);
-        t.Complete += delegate
-        {
-            if (currentState == PlayerStates.bigHit)
-            {
-                PlayGetUpAnimation();
-            }
-        };
+        PlayOnce(PlayerStates.bigHit, "bigHit", PlayGetUpAnimation);
     }
 
     public void PlayDeadAnimation()
@@ -99,27 +82,28 @@ public class Player : MonoBehaviour
 
     private void PlayGetUpAnimation()
     {
-        currentState = PlayerStates.getUp;
-        TrackEntry t = skeletonAnimation.state.SetAnimation(0, "getUp", false);
-        t.Complete += delegate
-        {
-            if (currentState == PlayerStates.getUp)
-            {
-                PlayIdleAnimation();
-            }
-        };
+        PlayOnce(PlayerStates.getUp, "getUp", PlayIdleAnimation);
     }
 
     private void PlayDeath(string animationName)
     {
-        currentState = PlayerStates.dead;
         // The game over flag stops every enemy.
         Constants.isGameOver = true;
-        TrackEntry t = skeletonAnimation.state.SetAnimation(0, animationName, false);
         // The scene manager then offers the save or shows game over.
+        PlayOnce(PlayerStates.dead, animationName, SceneManger.sceneMangerSingleTone.GameOver);
+    }
+
+    // Plays the animation once in that state; when it completes, a state not yet replaced goes on.
+    private void PlayOnce(PlayerStates state, string animationName, System.Action next)
+    {
+        currentState = state;
+        TrackEntry t = skeletonAnimation.state.SetAnimation(0, animationName, false);
         t.Complete += delegate
         {
-            SceneManger.sceneMangerSingleTone.GameOver();
+            if (currentState == state)
+            {
+                next();
+            }
         };
     }
 
