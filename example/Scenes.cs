@@ -198,6 +198,7 @@ public static class Scenes
         GameObject go = Make(name + "Switch", setting);
         SwitchController controller = go.AddComponent<SwitchController>();
         controller.switchScript = go.AddComponent<Switch>();
+        controller.switchScript.isOn = true;
         controller.switchImage = go.AddComponent<Image>();
         controller.onText = Label("OnText", go);
         controller.offText = Label("OffText", go);

@@ -207,7 +207,7 @@ public class MenuSceneManager : MonoBehaviour
             currentSavedLevel = 0;
         }
         
-        if (currentSavedLevel == 19)
+        if (Constants.GetLastSavedLevel() == "19")
         {
             SceneManager.LoadScene(1);
         }
