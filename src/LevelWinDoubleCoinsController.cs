@@ -55,6 +55,7 @@ public class LevelWinDoubleCoinsController : MonoBehaviour
             }
             else
             {
+                Constants.isGameOver = false;
                 SceneManager.LoadScene(0);
             }
 
@@ -122,6 +123,7 @@ public class LevelWinDoubleCoinsController : MonoBehaviour
         }
         else
         {
+            Constants.isGameOver = false;
             SceneManager.LoadScene(0);
         }
 
