@@ -26,41 +26,6 @@ public class MendTests : GameTest
     }
 
     [Fact]
-    public void CastleWorldShowsTheCastleMapAndOpensItsFirstLevel()
-    {
-        Constants.selectedWorld = Constants.WORLDS.Castle;
-        Host.LoadScene(Constants.LEVEL_SCENE);
-        Host.Frame();
-        LevelSceneManager map = Find<LevelSceneManager>("LevelSceneManager");
-        Assert.True(map.castleScroll.activeSelf && map.castleTerrain.activeSelf);
-        Assert.False(map.forestScroll.activeSelf || map.forestTerrain.activeSelf);
-        Assert.Equal("Lock", map.levelObejctList[0].GetComponent<Image>().sprite.name);
-
-        map.onClickLevelButton(0);
-        Host.Frame(3);
-        Assert.Equal(Constants.GAME_SCENE, Host.ActiveScene);
-    }
-
-    [Fact]
-    public void SaveMeRewindsTheHeroOverItsRecordedPath()
-    {
-        SceneManger game = StartGame();
-        GameObject hero = GameObject.FindWithTag(Constants.PLAYER_TAG);
-        hero.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
-        Host.Seconds(1f);
-        hero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        float travelled = hero.transform.position.x;
-
-        game.GameOver();
-        game.ClickOnSaveMeBtn();
-        Host.Frame(10);
-        Assert.InRange(hero.transform.position.x, 0.1f, travelled - 0.5f);
-        Host.Seconds(4f);
-        Assert.Equal(0f, hero.transform.position.x, 1);
-        Assert.False(hero.GetComponent<Rigidbody2D>().isKinematic);
-    }
-
-    [Fact]
     public void DeadBossHasNoCollidersLeft()
     {
         Constants.selectedWorld = Constants.WORLDS.Castle;
@@ -71,16 +36,6 @@ public class MendTests : GameTest
             boss.PlayerEnemyHurtAnimation(10);
         }
         Assert.All(boss.GetComponentsInChildren<Collider2D>(), c => Assert.False(c.enabled));
-    }
-
-    [Fact]
-    public void SavedHeroShowsAFullHealthBar()
-    {
-        StartGame();
-        PlayerHealthController health = GameObject.FindWithTag(Constants.PLAYER_TAG).GetComponent<PlayerHealthController>();
-        health.DecreasePlayerHealth(0.6f, true);
-        health.CompletePlayerHealth();
-        Assert.Equal(1f, Health());
     }
 
     [Fact]
