@@ -22,7 +22,6 @@ namespace Spine
         internal int startFrame;
         internal bool completed;
 
-        public int TrackIndex { get; internal set; }
         public string AnimationName { get; internal set; }
         public bool Loop { get; internal set; }
 
@@ -41,7 +40,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry { TrackIndex = trackIndex, AnimationName = animationName, Loop = loop, startFrame = Time.frameCount };
+            TrackEntry entry = new TrackEntry { AnimationName = animationName, Loop = loop, startFrame = Time.frameCount };
             tracks[trackIndex] = entry;
             return entry;
         }

@@ -41,7 +41,6 @@ namespace UnityEngine
         public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
@@ -101,8 +100,6 @@ namespace UnityEngine
         // Unity's order: z, then x, then y.
         public static Quaternion Euler(float x, float y, float z) =>
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 

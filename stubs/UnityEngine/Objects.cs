@@ -129,7 +129,6 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
     }
 
     public class Component : Object

@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
-    public enum RuntimePlatform { WindowsEditor, Android }
+    public enum RuntimePlatform { Android }
 
     public class AudioClip : Object
     {
@@ -150,7 +150,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
     }
 
     public static class GUI
@@ -216,9 +215,8 @@ namespace UnityEngine.UI
     {
         float sliderValue;
 
-        public float minValue { get; set; } = 0f;
-        public float maxValue { get; set; } = 1f;
-        public float value { get => sliderValue; set => sliderValue = Math.Clamp(value, minValue, maxValue); }
+        // Between its default bounds, 0 and 1.
+        public float value { get => sliderValue; set => sliderValue = Math.Clamp(value, 0f, 1f); }
     }
 
     public class Button : Behaviour { }

@@ -25,7 +25,6 @@ namespace UnityEngine
         public Vector2 velocity { get; set; }
         public bool isKinematic { get; set; }
         public float gravityScale { get; set; } = 1f;
-        public float mass { get; set; } = 1f;
         public RigidbodyConstraints2D constraints { get; set; }
 
         public void AddForce(Vector2 force) => this.force += force;
@@ -36,7 +35,7 @@ namespace UnityEngine
             {
                 return;
             }
-            Vector2 v = velocity + force / mass * dt + Physics2D.gravity * gravityScale * dt;
+            Vector2 v = velocity + force * dt + Physics2D.gravity * gravityScale * dt;
             force = Vector2.zero;
             if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0)
             {
@@ -94,7 +93,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        public static Vector2 gravity => new Vector2(0, -9.81f);
 
         internal static void Step(IEnumerable<GameObject> activeObjects, float dt)
         {
