@@ -32,6 +32,7 @@ public static class Scenes
         if (parent != null)
         {
             go.transform.parent = parent.transform;
+            go.transform.localPosition = Vector3.zero;
         }
         go.SetActive(active);
         return go;
