@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class CombatTests : GameTest
 {
-    static GameObject Hero => Host.Find("Hero");
-    static float Health => Find<Slider>("HealthSlider").value;
 
     static SceneManger StartCastle()
     {

@@ -12,7 +12,6 @@ using States = SceneManger.GameStates;
 /// </summary>
 public class GameFlowTests : GameTest
 {
-    static GameObject Hero() => GameObject.FindWithTag(Constants.PLAYER_TAG);
 
     static AudioSource Music() => Host.Find("LevelSound").GetComponent<AudioSource>();
 
@@ -189,7 +188,7 @@ public class GameFlowTests : GameTest
         PlayerPrefs.SetString(Constants.SELECTED_SKIN, "BeardyBuck");
         Constants.SELECTED_LEVEL = 4;
         SceneManger game = StartGame();
-        Hero().GetComponent<PlayerHealthController>().DecreasePlayerHealth(1f, true);
+        Hero.GetComponent<PlayerHealthController>().DecreasePlayerHealth(1f, true);
         Host.Frame();
         Assert.Equal(States.trySaving, game.gameState);
         Assert.True(game.saveMePanel.activeSelf);
@@ -215,7 +214,7 @@ public class GameFlowTests : GameTest
     public void Job29_SaveMeRefillsHealthRewindsTheHeroDropsTheLightAndResumesPlay()
     {
         SceneManger game = StartGame();
-        GameObject hero = Hero();
+        GameObject hero = Hero;
         hero.transform.position = new Vector3(4, 0, 0);
         Host.Frame(10);
         hero.GetComponent<PlayerHealthController>().DecreasePlayerHealth(1f, true);
@@ -240,7 +239,7 @@ public class GameFlowTests : GameTest
     public void Job29_RecordingStopsInANoRecordZoneAndGoesOnAfterIt()
     {
         StartGame();
-        TimeBody body = Hero().GetComponent<TimeBody>();
+        TimeBody body = Hero.GetComponent<TimeBody>();
         StopRecordController zone = new GameObject("NoRecordZone").AddComponent<StopRecordController>();
         Host.Frame();
         Collider2D heroBody = Host.Find("BodyCollider").GetComponent<Collider2D>();
@@ -344,6 +343,6 @@ public class GameFlowTests : GameTest
         Constants.SELECTED_LEVEL = 0;
         StartGame();
         Assert.False(Constants.isGameOver);
-        Assert.NotEmpty(Hero().GetComponent<TimeBody>().PointsInTime);
+        Assert.NotEmpty(Hero.GetComponent<TimeBody>().PointsInTime);
     }
 }

@@ -32,6 +32,10 @@ public abstract class GameTest : IDisposable
 
     protected static T Find<T>(string name) => Host.Find(name).GetComponent<T>();
 
+    protected static GameObject Hero => GameObject.FindWithTag(Constants.PLAYER_TAG);
+
+    protected static float Health => Find<UnityEngine.UI.Slider>("HealthSlider").value;
+
     // Loads the game scene and runs it through the intro; with the tutorial done, play has begun.
     protected static SceneManger StartGame(bool tutorialDone = true)
     {

@@ -1,7 +1,6 @@
 using System.Linq;
 using StandIn;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -9,8 +8,6 @@ using Xunit;
 /// </summary>
 public class MendTests : GameTest
 {
-    static float Health() => Find<Slider>("HealthSlider").value;
-
     [Fact]
     public void EnemyBulletHurtsTheHerosTorsoAndPassesAZombiesTorso()
     {
@@ -20,9 +17,9 @@ public class MendTests : GameTest
         Host.Frame();
 
         bullet.SendMessage("OnTriggerEnter2D", Contact(Constants.ENEMY_TORSO_TAG));
-        Assert.Equal(1f, Health());
+        Assert.Equal(1f, Health);
         bullet.SendMessage("OnTriggerEnter2D", Host.Find("Torso").GetComponent<BoxCollider2D>());
-        Assert.Equal(0.9f, Health(), 3);
+        Assert.Equal(0.9f, Health, 3);
     }
 
     [Fact]

@@ -10,10 +10,8 @@ using Xunit;
 /// </summary>
 public class WorldTests : GameTest
 {
-    static GameObject Hero => Host.Find("Hero");
     static Collider2D HeroBody => Hero.GetComponentsInChildren<Collider2D>().First(c => c.tag == Constants.PLAYER_BIG_BOSS_ATTACK_COLLIDER);
     static Collision2D Touch(Collider2D other) => new Collision2D(other, new ContactPoint2D(other.transform.position));
-    static float Health => Find<Slider>("HealthSlider").value;
 
     static GameObject Coin(bool hidden)
     {
