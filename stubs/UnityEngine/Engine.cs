@@ -430,13 +430,10 @@ namespace UnityEngine.SceneManagement
         // Loads over two frames: progress reaches 0.9, then the scene switches and the operation is done.
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
-            pendingScene = null;
+            pendingScene = sceneBuildIndex;
             pendingOperation = new AsyncOperation();
-            asyncScene = sceneBuildIndex;
             return pendingOperation;
         }
-
-        static int asyncScene;
 
         internal static void Reset()
         {
@@ -446,24 +443,21 @@ namespace UnityEngine.SceneManagement
 
         internal static void EndOfFrame()
         {
-            if (pendingOperation != null)
+            AsyncOperation operation = pendingOperation;
+            if (operation != null && operation.progress < 0.9f)
             {
-                if (pendingOperation.progress < 0.9f)
-                {
-                    pendingOperation.progress = 0.9f;
-                    return;
-                }
-                AsyncOperation operation = pendingOperation;
-                pendingOperation = null;
-                StandIn.Host.LoadScene(asyncScene);
-                operation.progress = 1f;
-                operation.isDone = true;
+                operation.progress = 0.9f;
             }
             else if (pendingScene.HasValue)
             {
                 int scene = pendingScene.Value;
-                pendingScene = null;
+                Reset();
                 StandIn.Host.LoadScene(scene);
+                if (operation != null)
+                {
+                    operation.progress = 1f;
+                    operation.isDone = true;
+                }
             }
         }
     }
