@@ -18,8 +18,8 @@ public class BottomDestroyerController : MonoBehaviour
     //when player collide with the camera boundry then it is a game over
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // Any tag containing "Player" as a substring triggers game over.
-        if (other.gameObject.tag.ToString().Contains("Player"))
+        // The first collider whose tag contains "Player" triggers game over; the others find the flag set.
+        if (!Constants.isGameOver && other.gameObject.tag.ToString().Contains("Player"))
         {
             // The static flag is set first so every boss switches to its game-over idle branch on
             // the next physics step.

@@ -16,8 +16,7 @@ public class DeadSpikesController : MonoBehaviour {
     {
         if(collision.gameObject.tag.Contains(Constants.PLAYER_TAG))
         {
-            // Each player body part entering schedules its own call, so the death can run more
-            // than once.
+            // Each player body part entering schedules its own call; the hero dies only once.
             Invoke("PlayDeadAnimation",0.1f);
         }
     }

@@ -87,6 +87,12 @@ public class Player : MonoBehaviour
 
     private void PlayDeath(string animationName)
     {
+        // A dead hero does not die again.
+        if (currentState == PlayerStates.dead)
+        {
+            return;
+        }
+
         // The game over flag stops every enemy.
         Constants.isGameOver = true;
         // The scene manager then offers the save or shows game over.

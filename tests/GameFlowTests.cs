@@ -233,6 +233,11 @@ public class GameFlowTests : GameTest
         Assert.Equal(States.playing, game.gameState);
         Assert.False(Constants.isGameOver);
         Assert.True(game.gamePanel.activeSelf && Music().isPlaying);
+
+        hero.GetComponent<PlayerHealthController>().DecreasePlayerHealth(1f, true);
+        Host.Frame();
+        Assert.Equal(States.gameOver, game.gameState);
+        Assert.True(game.gameOverPanel.activeSelf);
     }
 
     [Fact]

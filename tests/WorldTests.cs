@@ -130,7 +130,11 @@ public class WorldTests : GameTest
         Assert.Equal(0f, Health);
         Assert.Equal(Player.PlayerStates.dead, Hero.GetComponent<Player>().currentState);
         Host.Frame(2);
+        mace.SendMessage("OnCollisionEnter2D", Touch(HeroBody));
+        Host.Frame(2);
+        Assert.Equal(SceneManger.GameStates.trySaving, game.gameState);
         Assert.True(game.saveMePanel.activeSelf);
+        Assert.False(game.gameOverPanel.activeSelf);
     }
 
     [Theory]
@@ -141,10 +145,15 @@ public class WorldTests : GameTest
         SceneManger game = StartGame();
         GameObject killer = spikes ? Hazard<DeadSpikesController>("Spikes", null).gameObject : Host.Find("BottomDestroyer");
         Host.Frame();
-        killer.SendMessage("OnTriggerEnter2D", HeroBody);
+        foreach (Collider2D part in Hero.GetComponentsInChildren<Collider2D>().Where(c => c.tag.Contains(Constants.PLAYER_TAG)))
+        {
+            killer.SendMessage("OnTriggerEnter2D", part);
+        }
         Host.Seconds(0.2f);
         Assert.True(Constants.isGameOver);
+        Assert.Equal(SceneManger.GameStates.trySaving, game.gameState);
         Assert.True(game.saveMePanel.activeSelf);
+        Assert.False(game.gameOverPanel.activeSelf);
     }
 
     [Fact]
