@@ -284,7 +284,9 @@ public static class Scenes
         impactEffect.AddComponent<BulletParticlesController>();
 
         GameObject hero = BuildHero();
-        Make("Main Camera", null, true, "MainCamera").AddComponent<Camera>().gameObject.AddComponent<CameraFollowPlayer>().target = hero;
+        Camera camera = Make("Main Camera", null, true, "MainCamera").AddComponent<Camera>();
+        camera.orthographicSize = 10f;
+        camera.gameObject.AddComponent<CameraFollowPlayer>().target = hero;
 
         GameObject music = Make("LevelSound", null, true, Constants.LEVEL_SOUND_TAG);
         music.AddComponent<AudioSource>();
@@ -426,10 +428,6 @@ public static class Scenes
         win.continueI.enabled = false;
         win.sunBrust = Make("SunBurst", manager.levelWinPanel, false);
         win.starWinParticles = Sound<StarParticleSoundController>("StarWinParticles", Clip("StarSound")).gameObject;
-        // the last level of the world names the panel's sprite as the check name
-        int levels = Constants.selectedWorld == Constants.WORLDS.Forest ? FOREST_LEVELS : CASTLE_LEVELS;
-        win.spriteName = "Level" + (Constants.SELECTED_LEVEL + 1);
-        win.checkName = "Level" + levels;
 
         GameObject light = Prefab("RespawningLight");
         light.AddComponent<AudioSource>();
@@ -528,9 +526,12 @@ public static class Scenes
         enemy.swordBloodPosition = Make("SwordBloodPosition", boss, x, 2).transform;
         enemy.hurtBlood = hurtBlood;
         enemy.hurtBloodList = new List<GameObject> { hurtBlood };
-        enemy.zombieSwordCollider = Part("MeleeCollider", boss, Constants.ENEMY_SWORD_COLLIDER_TAG, false).gameObject;
+        enemy.zombieSwordCollider = Part("MeleeCollider", boss, null, false).gameObject;
         enemy.swordCollider = Part("BossSword", boss, "Boss_sword");
         enemy.swordTrail = enemy.swordCollider.gameObject.AddComponent<TrailRenderer>();
+        ZombieAttackController blow = enemy.swordCollider.gameObject.AddComponent<ZombieAttackController>();
+        blow.zombie = boss;
+        blow.hurtBlood = hurtBlood;
         GameObject body = Make("Body", boss);
         Part("Torso", body, Constants.BIG_ENEMY_TORSO);
         Part("Leg", body, Constants.BIG_ENEMY_LEG);

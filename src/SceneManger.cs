@@ -66,16 +66,22 @@ public class SceneManger : MonoBehaviour
         timeBody = playerObject.GetComponent<TimeBody>();
         levelSoundController = GameObject.FindWithTag(Constants.LEVEL_SOUND_TAG).GetComponent<LevelSoundController>();
 
-        GameObject levelObject;
+        List<GameObject> levels;
         if (Constants.selectedWorld == Constants.WORLDS.Forest)
         {
-            levelObject = forestLevels[level];
+            levels = forestLevels;
         }
         else
         {
-            levelObject = castleLevels[level];
+            levels = castleLevels;
         }
+        GameObject levelObject = levels[level];
         levelObject.SetActive(true);
+
+        // The win panel goes to the menu after the world's last level.
+        LevelWinDoubleCoinsController levelWin = levelWinPanel.GetComponent<LevelWinDoubleCoinsController>();
+        levelWin.spriteName = levelObject.name;
+        levelWin.checkName = levels[levels.Count - 1].name;
 
         EnvoirentmentController envoirentmentController = levelObject.GetComponent<EnvoirentmentController>();
         levelCoins = envoirentmentController.coinsNumber;

@@ -282,6 +282,9 @@ public class CombatTests : GameTest
         Host.Frame();
         Assert.True(boss.isAttackingPosition);
         Assert.True(boss.swordCollider.enabled && boss.swordTrail.enabled);
+        boss.swordCollider.SendMessage("OnTriggerEnter2D", PartOf(Hero.transform, Constants.PLAYER_BIG_BOSS_ATTACK_COLLIDER));
+        Assert.Equal(0.9f, Health, 3);
+        PartOf(Hero.transform, Constants.PLAYER_SWORD_TAG).SendMessage("OnTriggerEnter2D", boss.zombieSwordCollider.GetComponent<Collider2D>());
 
         Hero.GetComponent<PlayerHealthController>().BossHit(0.2f, true);
         Host.Frame();

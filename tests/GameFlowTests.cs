@@ -20,7 +20,7 @@ public class GameFlowTests : GameTest
     // Every enemy of the level in play takes a killing hit.
     static void KillAll(SceneManger game)
     {
-        GameObject level = game.forestLevels[game.level];
+        GameObject level = (Constants.selectedWorld == Constants.WORLDS.Forest ? game.forestLevels : game.castleLevels)[game.level];
         foreach (EnemyController enemy in level.GetComponentsInChildren<EnemyController>())
         {
             enemy.PlayEnemyHurtAnimation(100, Vector2.zero);
@@ -336,12 +336,29 @@ public class GameFlowTests : GameTest
     }
 
     [Fact]
-    public void Job30_CancelAfterTheWorldsLastLevelGoesToTheMenuAndTheNextPlayRuns()
+    public void Job30_AfterTheWorldsLastLevelContinueOrCancelGoesToTheMenuAndTheNextPlayRuns()
     {
-        Constants.SELECTED_LEVEL = Scenes.FOREST_LEVELS - 1;
+        Constants.SELECTED_LEVEL = Scenes.FOREST_LEVELS - 2;
         SceneManger game = StartGame();
         KillAll(game);
         Win(game).ClickOnCancelBtn(game.levelWinPanel);
+        Host.Seconds(3f);
+        game = SceneManger.sceneMangerSingleTone;
+        Assert.Equal(Scenes.FOREST_LEVELS - 1, game.level);
+
+        KillAll(game);
+        Win(game).ClickOnCancelBtn(game.levelWinPanel);
+        Host.Frame();
+        Assert.Equal(Constants.MENU_SCENE, Host.ActiveScene);
+        Assert.False(Constants.isGameOver);
+
+        Constants.selectedWorld = Constants.WORLDS.Castle;
+        Constants.SELECTED_LEVEL = Scenes.CASTLE_LEVELS - 1;
+        game = StartGame();
+        KillAll(game);
+        Advertisement.Initialize("game");
+        Win(game).ClickOnDoubleBtn(game.levelWinPanel);
+        Win(game).ClickOnDoubleBtn(game.levelWinPanel);
         Host.Frame();
         Assert.Equal(Constants.MENU_SCENE, Host.ActiveScene);
 

@@ -47,25 +47,6 @@ public class MendTests : GameTest
     }
 
     [Fact]
-    public void ZoomItemZoomsTheCameraEachFrameWhileItsFlagIsSet()
-    {
-        StartGame();
-        Camera.main.orthographicSize = 10f;
-        UpPositionItemController zoom = Scenes.Make("ZoomItem").AddComponent<UpPositionItemController>();
-        zoom.increament = 1f;
-        zoom.timeLerp = 5f;
-        zoom.shouldZoomIn = true;
-        Host.Frame(5);
-        float zoomedIn = Camera.main.orthographicSize;
-        Assert.InRange(zoomedIn, 9f, 9.9f);
-
-        zoom.shouldZoomIn = false;
-        zoom.shouldZoomOut = true;
-        Host.Frame(5);
-        Assert.True(Camera.main.orthographicSize > zoomedIn);
-    }
-
-    [Fact]
     public void ReduceEnemyHealthHurtsEachKindOfEnemy()
     {
         StartGame();

@@ -240,6 +240,18 @@ public class WorldTests : GameTest
         items.SendMessage("OnTriggerEnter2D", Contact(Constants.LEFT_COLLIDER_TAG));
         Assert.False(items.child.activeSelf);
 
+        UpPositionItemController zoom = Scenes.Make("ZoomItem").AddComponent<UpPositionItemController>();
+        zoom.increament = 1f;
+        zoom.timeLerp = 5f;
+        zoom.shouldZoomIn = true;
+        Host.Frame(5);
+        float zoomedIn = Camera.main.orthographicSize;
+        Assert.InRange(zoomedIn, 9f, 9.9f);
+        zoom.shouldZoomIn = false;
+        zoom.shouldZoomOut = true;
+        Host.Frame(5);
+        Assert.True(Camera.main.orthographicSize > zoomedIn);
+
         far.transform.position = new Vector3(10, 0, 0);
         Hero.transform.position = new Vector3(20, 5, 0);
         Host.Seconds(1f);
