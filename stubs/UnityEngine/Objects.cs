@@ -54,8 +54,6 @@ namespace UnityEngine
         internal bool isPrefabRoot;
         bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -97,8 +95,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
 
@@ -135,13 +131,11 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentsInChildren(type, includeInactive);
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
     }
 

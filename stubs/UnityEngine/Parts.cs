@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public enum RuntimePlatform { Android }
 
@@ -45,7 +45,6 @@ namespace UnityEngine
         public Material(string name) { this.name = name; }
 
         public void SetColor(string propertyName, Color color) => colors[propertyName] = color;
-        public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out Color color) ? color : Color.white;
     }
 
     public class Renderer : Component
@@ -58,16 +57,11 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
 
         // Reading it gives this renderer a material of its own, as in Unity.
-        public Material material
-        {
-            get => ownMaterial ?? (ownMaterial = new Material(gameObject.name + " (Instance)"));
-            set => ownMaterial = value;
-        }
+        public Material material => ownMaterial ?? (ownMaterial = new Material(gameObject.name + " (Instance)"));
     }
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
     }
 
