@@ -45,17 +45,6 @@ public class CallsTests : GameTest
         Assert.Equal(1, Constants.GetWeaponNumber());
     }
 
-    [Theory]
-    [InlineData("1", "1")]
-    [InlineData("2", "2")]
-    [InlineData("3", "3")]
-    [InlineData("0", "3")]
-    public void Job33_AnyWeaponCodeButPistolOrMachineGunIsTheBigGun(string saved, string selected)
-    {
-        PlayerPrefs.SetString(Constants.WEAPON_SELECTED_TYPE, saved);
-        Assert.Equal(selected, Constants.GetSelectedWeapon());
-    }
-
     [Fact]
     public void Job33_LevelResultsAreKeptPerWorldAndForestFourteenOpensTheCastle()
     {

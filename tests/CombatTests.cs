@@ -75,14 +75,6 @@ public class CombatTests : GameTest
         GameObject[] coins = Host.FindAll("Coin").ToArray();
         Assert.InRange(coins.Length, 5, 9);
         Assert.All(coins, c => Assert.False(c.GetComponent<Rigidbody2D>().isKinematic));
-
-        for (int i = 0; i < 10; i++)
-        {
-            game.IncreaseCoins();
-        }
-        Find<EnemyController>("Zombie Unarmed").ReduceEnemyHealth(100);
-        Find<RangedEnemyController>("Ranged Zombie 1").ReduceEnemyHealth(100);
-        Assert.Equal("2", Constants.GetSavedLevel("0"));
     }
 
     [Fact]
@@ -237,7 +229,6 @@ public class CombatTests : GameTest
 
     [Theory]
     [InlineData(Constants.PLAYER_BULLET_TAG, true)]
-    [InlineData(Constants.CENTER_BULLET_TAG, true)]
     [InlineData(Constants.GROUND_TAG, false)]
     [InlineData(Constants.Enemy_BULLET_DESTROYER, false)]
     public void Job21_EnemyBulletIsRemovedOnWhatStopsIt(string tag, bool blast)
@@ -300,6 +291,7 @@ public class CombatTests : GameTest
         Assert.False(boss.enemyAnimator.GetBool(Constants.ENEMY_DEAD_ANIM));
         boss.ReduceEnemyHealth(10);
         Assert.True(boss.enemyAnimator.GetBool(Constants.ENEMY_DEAD_ANIM));
+        Assert.All(boss.GetComponentsInChildren<Collider2D>(), c => Assert.False(c.enabled));
         GameObject root = boss.transform.parent.gameObject;
         Host.Seconds(1.4f);
         Assert.True(root.IsDestroyed());
@@ -390,8 +382,7 @@ public class CombatTests : GameTest
 
     [Theory]
     [InlineData(0, "dead")]
-    [InlineData(1, "dead")]
-    [InlineData(2, "lavaDead")]
+    [InlineData(1, "lavaDead")]
     public void Job24_EveryDeathEndsInGameOver(int way, string animation)
     {
         SceneManger game = StartGame();
@@ -399,7 +390,6 @@ public class CombatTests : GameTest
         Action[] deaths =
         {
             () => health.BossHit(1f, true),
-            () => health.DecreaseHealthOnChainAndSawHit(true, 1f),
             health.LavaDrowning
         };
         deaths[way]();

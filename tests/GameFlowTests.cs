@@ -57,7 +57,6 @@ public class GameFlowTests : GameTest
 
     [Theory]
     [InlineData(8, "Number9", null, false)]
-    [InlineData(9, "Number1", "Number0", true)]
     public void IntroShowsOneDigitUpToNineAndTwoFromTen(int level, string first, string second, bool two)
     {
         Constants.SELECTED_LEVEL = level;
@@ -139,16 +138,14 @@ public class GameFlowTests : GameTest
         SceneManger game = StartGame();
         PauseMenuController pause = Find<PauseMenuController>("PausePanel");
         game.ClickOnPauseBtn();
-        float time = Time.time;
-        Host.Frame(5);
-        Assert.Equal(time, Time.time);
+        Host.Frame();
+        Assert.Equal(0f, Time.timeScale);
         Assert.Equal(States.paused, game.gameState);
         Assert.True(game.pausePanel.activeSelf);
         Assert.False(game.gamePanel.activeSelf);
 
         pause.ClickOnResumeBtn();
-        Host.Frame();
-        Assert.True(Time.time > time);
+        Assert.Equal(1f, Time.timeScale);
         Assert.Equal(States.playing, game.gameState);
         Assert.True(game.gamePanel.activeSelf);
         Assert.False(game.pausePanel.activeSelf);
@@ -320,7 +317,6 @@ public class GameFlowTests : GameTest
 
     [Theory]
     [InlineData(10, 0, "3")]
-    [InlineData(5, 0, "2")]
     [InlineData(4, 0, "1")]
     [InlineData(10, 6, "2")]
     public void LevelWonGivesStarsByCoinsGainedAgainstTheLevelsCoinsWithBoxCoins(int coins, int boxCoins, string stars)

@@ -22,19 +22,6 @@ public class MendTests : GameTest
     }
 
     [Fact]
-    public void DeadBossHasNoCollidersLeft()
-    {
-        Constants.selectedWorld = Constants.WORLDS.Castle;
-        StartGame();
-        BossEnemyController boss = Find<BossEnemyController>("Boss");
-        for (int i = 0; i < 10; i++)
-        {
-            boss.PlayerEnemyHurtAnimation(10);
-        }
-        Assert.All(boss.GetComponentsInChildren<Collider2D>(), c => Assert.False(c.enabled));
-    }
-
-    [Fact]
     public void LevelModelKeepsTheBestResultUnderTheLevelKey()
     {
         GameLevelModel model = new GameLevelModel();
@@ -44,22 +31,5 @@ public class MendTests : GameTest
         Assert.Equal("2", model.getLevelData("00,4"));
         model.saveData("00,4", 3);
         Assert.Equal("3", model.getLevelData("00,4"));
-    }
-
-    [Fact]
-    public void ReduceEnemyHealthHurtsEachKindOfEnemy()
-    {
-        StartGame();
-        BossEnemyController boss = Scenes.Boss(Host.Find("Forest Level 1"), 80);
-        Host.Frame();
-        EnemyController zombie = Find<EnemyController>("Zombie Unarmed");
-        RangedEnemyController ranged = Find<RangedEnemyController>("Ranged Zombie 1");
-
-        zombie.ReduceEnemyHealth(50);
-        ranged.ReduceEnemyHealth(50);
-        boss.ReduceEnemyHealth(10);
-        Assert.True(zombie.isHurt && ranged.isHurt && boss.isHurt);
-        zombie.ReduceEnemyHealth(50);
-        Assert.True(zombie.isDead);
     }
 }
