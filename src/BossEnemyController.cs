@@ -72,9 +72,6 @@ public class BossEnemyController : MonoBehaviour
                 checkPlayer(); // get player on the enemy arm
 
 
-                //check if the player is in the area 
-                if (isPlayerInEnemyArea)
-				{
 					// While the player is knocked down or getting up, the boss stops and disarms
 					// instead of chasing or attacking.
 					if (playerController.currentState != Player.PlayerStates.bigHit 
@@ -144,8 +141,10 @@ public class BossEnemyController : MonoBehaviour
 							swordCollider.enabled = true;
 							swordTrail.enabled = true;
 							if (direction.x > 0.0f) {
+								isLeft = false;
 								zombieObject.transform.localRotation = Quaternion.AngleAxis (0, Vector3.up);; 
 							} else {
+								isLeft = true;
 								zombieObject.transform.localRotation = Quaternion.AngleAxis (180, Vector3.up);
 							}
 							// Keeps the vertical velocity so gravity still acts while horizontal
@@ -169,10 +168,6 @@ public class BossEnemyController : MonoBehaviour
 						enemyAnimator.SetBool (Constants.ENEMY_DEAD_ANIM, false);
 						enemyAnimator.SetBool (Constants.ENEMEY_CAN_ATTACK_ANIM, false);
 					}
-
-
-
-                }
 
             }
 
@@ -281,7 +276,7 @@ public class BossEnemyController : MonoBehaviour
         // is offset 1.3 units left when facing left and 2 units right otherwise.
         if (playerController.combatState != Player.CombatStates.melee)
         { 
-            int bloodObject = Random.Range(0, hurtBloodList.Count() - 1);
+            int bloodObject = Random.Range(0, hurtBloodList.Count());
             if (isLeft)
             {
                 GameObject list = Instantiate(hurtBloodList[bloodObject], new Vector3(hitPoint.x - 1.3f, hitPoint.y, hitPoint.z), Quaternion.identity);

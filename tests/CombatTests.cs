@@ -264,6 +264,13 @@ public class CombatTests : GameTest
         StartCastle();
         BossEnemyController boss = Find<BossEnemyController>("Boss");
         Rigidbody2D body = boss.GetComponent<Rigidbody2D>();
+        boss.transform.position = boss.pointA.position - Vector3.right;
+        Host.Frame(2);
+        Assert.Equal(2f, body.velocity.x);
+        boss.transform.position = boss.pointB.position + Vector3.right;
+        Host.Frame(2);
+        Assert.Equal(-2f, body.velocity.x);
+
         Hero.transform.position = new Vector3(boss.transform.position.x - 9, 0, 0);
         Host.Frame();
         Assert.Equal(-2f, body.velocity.x);
