@@ -139,10 +139,15 @@ public class BulletRayCasting : MonoBehaviour {
     }
     /// <summary>
     /// Returns true on the first ray that hits anything, even an untagged collider, and skips the
-    /// remaining rays.
+    /// remaining rays. Once the bullet has hurt an enemy it checks nothing more, as its Destroy
+    /// waits for the end of the frame.
     /// </summary>
     bool checkCollision(List<Ray2D> rayList)
     {
+        if (enemyController != null)
+        {
+            return false;
+        }
         for (var i = 0; i < rayList.Count; i++)
         {
 

@@ -102,13 +102,17 @@ public class CombatTests : GameTest
         Scenes.Make("Destroyer").AddComponent<Destroyer>().SendMessage("OnTriggerEnter2D", bullet.GetComponent<Collider2D>());
         Assert.False(bullet.activeSelf);
 
-        zombie.transform.position += new Vector3(100, 0, 0);
-        Vector3 torso = PartOf(zombie, Constants.ENEMY_TORSO_TAG).transform.position;
+        EnemyController fresh = Scenes.MeleeZombie("Zombie Unarmed", null, 200, false);
+        Host.Frame();
+        Vector3 torso = PartOf(fresh, Constants.ENEMY_TORSO_TAG).transform.position;
         GameObject ray = Scenes.Make("RayBullet", null, torso.x - 1, torso.y);
         ray.AddComponent<BulletRayCasting>().rayDistance = 1f;
-        Scenes.Make("right", Scenes.Make("RayCasting", ray), torso.x - 1, torso.y);
+        GameObject points = Scenes.Make("RayCasting", ray);
+        Scenes.Make("right", points, torso.x - 1, torso.y);
+        Scenes.Make("left", points, torso.x + 1, torso.y);
         Host.Frame();
-        Assert.True(zombie.isDead);
+        Assert.True(fresh.isHurt);
+        Assert.Equal(4, Host.FindAll("DamageText").Count());
         Assert.True(ray.IsDestroyed());
     }
 
