@@ -16,11 +16,11 @@ public class AcidFallController : MonoBehaviour
 
     void Start()
     {
+        ps = acidFallObject.GetComponent<ParticleSystem>();
         if (!Constants.isGameOver)
         {
             player = GameObject.FindGameObjectWithTag("Player");
             playerScript = player.GetComponent<PlayerHealthController>();
-            ps = acidFallObject.GetComponent<ParticleSystem>();
         }
         // Zero delay runs the first toggle on the next frame. StartProcess then reschedules
         // itself, so the stream alternates on and off, each phase lasting delayTime seconds.

@@ -23,14 +23,14 @@ public class DistanceAndSpriteController : MonoBehaviour {
 			
 			// Vector3 distance also counts the camera's z offset.
 			if(dist<space){
-				if(!spriteRenderer.isVisible){
+				if(!spriteRenderer.enabled){
 					spriteRenderer.enabled = true;
 					foreach (SpriteRenderer childSprite in childSprites) {
 						childSprite.enabled = true;
 					}
 				}
 			}else{
-				if(spriteRenderer.isVisible){
+				if(spriteRenderer.enabled){
 					spriteRenderer.enabled = false;	
 					foreach (SpriteRenderer childSprite in childSprites) {
 						childSprite.enabled = false;

@@ -51,8 +51,8 @@ public class EnemySheildAttack : MonoBehaviour
 
     void ShowPlayerHurtBlood(bool isLeft)
     {
-        // With the int overload this yields 1 or 2, so one or two blood effects.
-        int randomNumber = Random.Range(1, 3);
+        // With the int overload this yields 1 to 3, so one to three blood effects.
+        int randomNumber = Random.Range(1, 4);
         Vector3 bloodPosition;
         // Both branches use the shield's own position, so the side has no effect on placement.
         if (isLeft)

@@ -228,7 +228,7 @@ public class RangedEnemyController : MonoBehaviour
             // keeps working.
             body.velocity = new Vector2(0f, body.velocity.y);
             isAttackingPosition = false;
-            if (enemyAnimator.GetBool(Constants.ENEMY_GAME_OVER))
+            if (!enemyAnimator.GetBool(Constants.ENEMY_GAME_OVER))
             {
                 enemyAnimator.SetBool(Constants.ENEMY_IDLE_ANIM, true);
                 enemyAnimator.SetFloat(Constants.ENEMY_MOVE_ANIM, 0f);
@@ -296,7 +296,7 @@ public class RangedEnemyController : MonoBehaviour
         {
             GameObject bullet = enemyBullets[2];
             this.enemyBullet = Instantiate(bullet, firePosition.position, zombieObject.transform.rotation);
-            this.isAttackingPosition = false;
+            this.isAttackAnimationRunning = false;
         }
         this.isFiring = false;
         // If no branch matched, the previous bullet is read again, and with none at all this

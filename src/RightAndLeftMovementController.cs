@@ -71,7 +71,7 @@ public class RightAndLeftMovementController : MonoBehaviour
         if (coll.gameObject.tag.ToLower().ToString().Contains("Player".ToLower()))
         {
             isColliding = false;
-            if (playerObejct.transform.parent != null)
+            if (playerObejct.transform.parent == this.gameObject.transform)
             {
                 playerObejct.transform.parent = null;
             }

@@ -13,7 +13,7 @@ public class UDColliderController : MonoBehaviour {
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.gameObject.tag.ToLower().Equals("Player_big_boss_attack_collider".ToLower()))
+        if (other.gameObject.tag.ToLower().Equals("Player_big_boss_attack_collider".ToLower()) && playerObejct.transform.parent == gameObject.transform)
         {
             playerObejct.transform.parent = null;
         }

@@ -24,6 +24,7 @@ public class WoodenBoxController : MonoBehaviour
 
     public void DamageWoodenBox(float damage, Vector3 position)
     { 
+        health = health - damage;
         if(health <=0)
         {
             Instantiate(smallExplosion, transform.position, Quaternion.identity);
@@ -43,7 +44,6 @@ public class WoodenBoxController : MonoBehaviour
         }
         else
         {
-          health = health - damage;
         Instantiate(bulletImpactEffect, position, Quaternion.identity);
         }
     }

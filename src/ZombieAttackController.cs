@@ -56,7 +56,7 @@ public class ZombieAttackController : MonoBehaviour {
     }
     private void ShowPlayerHurtBlood(bool isLeft)
     {
-        int value = UnityEngine.Random.Range(1, 3);
+        int value = UnityEngine.Random.Range(1, 4);
         Vector3 instanceVector;
         if (isLeft)
         {

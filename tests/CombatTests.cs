@@ -60,11 +60,11 @@ public class CombatTests : GameTest
         Collider2D collider = box.AddComponent<BoxCollider2D>();
         GameObject bullet = PlayerBullet();
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 3; i++)
         {
             Hit(bullet, collider);
         }
-        Assert.Equal(4, Host.FindAll("BulletImpact").Count());
+        Assert.Equal(3, Host.FindAll("BulletImpact").Count());
         Assert.Empty(Host.FindAll("Coin"));
 
         Hit(bullet, collider);

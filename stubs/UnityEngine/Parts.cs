@@ -52,7 +52,6 @@ namespace UnityEngine
         Material ownMaterial;
 
         public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
 
