@@ -28,7 +28,7 @@ public class GameOverController : MonoBehaviour
     {
         Constants.isGameOver = false;
         // Scene 0 is loaded by build index.
-        SceneManager.LoadScene(0);
+        SceneManager.LoadScene(Constants.MENU_SCENE);
     }
 
     private void OnEnable()

@@ -213,7 +213,7 @@ public class LevelSceneManager : MonoBehaviour
     {
         // Scene build index 2 is loaded for every level; the chosen level travels only through
         // Constants.SELECTED_LEVEL.
-        async = SceneManager.LoadSceneAsync(2);
+        async = SceneManager.LoadSceneAsync(Constants.GAME_SCENE);
         while (!async.isDone)
         {
             // AsyncOperation.progress stays below 1 until activation, so the slider may not reach
@@ -226,7 +226,7 @@ public class LevelSceneManager : MonoBehaviour
     public void ClickOnHomeBtn()
     {
         SceneManager.LoadScene(
-            0
+            Constants.MENU_SCENE
         );
     }
 

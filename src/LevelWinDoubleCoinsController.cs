@@ -56,7 +56,7 @@ public class LevelWinDoubleCoinsController : MonoBehaviour
             else
             {
                 Constants.isGameOver = false;
-                SceneManager.LoadScene(0);
+                SceneManager.LoadScene(Constants.MENU_SCENE);
             }
 
            
@@ -124,7 +124,7 @@ public class LevelWinDoubleCoinsController : MonoBehaviour
         else
         {
             Constants.isGameOver = false;
-            SceneManager.LoadScene(0);
+            SceneManager.LoadScene(Constants.MENU_SCENE);
         }
 
         sunBrust.SetActive(false);

@@ -92,7 +92,7 @@ public class MenuSceneManager : MonoBehaviour
             {
                 // Back toggles the rate panel until the player has accepted rating once; after
                 // that, back quits the app.
-                if (PlayerPrefs.GetInt("ratePref") != 1)
+                if (PlayerPrefs.GetInt("ratePref") != Constants.RATE_OK)
                 {
                     if (!isRateShowing)
                     {
@@ -182,7 +182,7 @@ public class MenuSceneManager : MonoBehaviour
                 else return;
                 break;
         }
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(Constants.LEVEL_SCENE);
     }
 
     /// <summary>
@@ -209,7 +209,7 @@ public class MenuSceneManager : MonoBehaviour
         
         if (Constants.GetLastSavedLevel() == "19")
         {
-            SceneManager.LoadScene(1);
+            SceneManager.LoadScene(Constants.LEVEL_SCENE);
         }
         else {
             menuPlayer.SetActive(false);
@@ -255,7 +255,7 @@ public class MenuSceneManager : MonoBehaviour
 
 
     IEnumerator LoadAsyckLevel() {
-        async = SceneManager.LoadSceneAsync(2);
+        async = SceneManager.LoadSceneAsync(Constants.GAME_SCENE);
         while (!async.isDone) {
             // AsyncOperation.progress stops near 0.9 until activation, so the slider rarely shows
             // a full bar.
@@ -308,7 +308,7 @@ public class MenuSceneManager : MonoBehaviour
     public void ClickOnRateOkBtn() {
         ratePanel.SetActive(false);
         isRateShowing = false;
-        PlayerPrefs.SetInt("ratePref", 1);
+        PlayerPrefs.SetInt("ratePref", Constants.RATE_OK);
         Application.OpenURL("https://play.google.com/store/apps/details?id=com.norrovel.zombie.killer");
     }
 

@@ -28,12 +28,12 @@ public class PauseMenuController : MonoBehaviour {
         // Time scale is static and survives scene loads, so it is reset before reloading;
         // otherwise the new scene would start frozen.
         Time.timeScale = 1.0f;
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene(Constants.GAME_SCENE);
     }
 
     public void ClickOnExitBtn() {
         Time.timeScale = 1.0f;
-        SceneManager.LoadScene(0);
+        SceneManager.LoadScene(Constants.MENU_SCENE);
     }
 
     public void ClickOnSettingBtn(GameObject pausePanel) {
