@@ -19,7 +19,7 @@ public class BottomDestroyerController : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // The first collider whose tag contains "Player" triggers game over; the others find the flag set.
-        if (!Constants.isGameOver && other.gameObject.tag.ToString().Contains("Player"))
+        if (!Constants.isGameOver && other.gameObject.tag.Contains("Player"))
         {
             // The static flag is set first so every boss switches to its game-over idle branch on
             // the next physics step.

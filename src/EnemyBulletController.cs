@@ -45,7 +45,7 @@ public class EnemyBulletController : MonoBehaviour {
 	private void OnTriggerEnter2D(Collider2D collider){
 		if(!Constants.isGameOver){
 			if(sceneManger.gameState == SceneManger.GameStates.playing){
-				string _tagName=collider.gameObject.tag.ToString();
+				string _tagName=collider.gameObject.tag;
 				bool _leftFlag=false;
 				// The flag is false only for a y angle of exactly 180.
 				float _zombieRotation=this.transform.eulerAngles.y;

@@ -39,6 +39,6 @@ public class EnemyHealthSlider : MonoBehaviour
         if (maxHealth < 1)
             maxHealth = 1;
 
-        healthBarLength = (Screen.width / 6) * ((float)curHealth / (float)maxHealth);
+        healthBarLength = (Screen.width / 6) * ((float)curHealth / maxHealth);
     }
 }

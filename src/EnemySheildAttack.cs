@@ -26,7 +26,7 @@ public class EnemySheildAttack : MonoBehaviour
     {
         if (player != null && zombie != null)
         {
-            string colliderTag = collider.gameObject.tag.ToString();
+            string colliderTag = collider.gameObject.tag;
             Vector3 playerRelativePos = zombie.transform.InverseTransformPoint(player.transform.position);
             // "Left" is true when the player lies on the zombie's local positive x side; the name
             // does not follow the world direction.
@@ -41,7 +41,7 @@ public class EnemySheildAttack : MonoBehaviour
             }
             // The match is by substring of the lowercased tag, so any tag containing player_torso
             // counts.
-            if (colliderTag.ToLower().Contains(("player_torso").ToString()))
+            if (colliderTag.ToLower().Contains("player_torso"))
             {
                 playerHealthScript.DecreasePlayerHealth(0.1f, isPlayerLeft);
                 ShowPlayerHurtBlood(isPlayerLeft);

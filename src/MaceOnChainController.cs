@@ -38,8 +38,8 @@ public class MaceOnChainController : MonoBehaviour
             // Each collision entry costs 0.3 health through the chain and saw handler.
             playerScript.DecreaseHealthOnChainAndSawHit(isLeft, .3f);
             
-            var healthPosition = (Vector3) contact.point;
-            ShowPlayerHurtBlood(isLeft, healthPosition);
+            Vector3 hitPosition = contact.point;
+            ShowPlayerHurtBlood(isLeft, hitPosition);
         }
     }
 

@@ -436,7 +436,7 @@ public class RangedEnemyController : MonoBehaviour
         RigidbodyConstraints2D freezeConstriant = new RigidbodyConstraints2D();
         freezeConstriant = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezePositionY;
         this.body.constraints = freezeConstriant;
-        Collider2D[] colliderArray = gameObject.GetComponentsInChildren(typeof(Collider2D)).OfType<Collider2D>().ToArray();
+        Collider2D[] colliderArray = gameObject.GetComponentsInChildren<Collider2D>();
         foreach (Collider2D collider in colliderArray)
         {
             collider.isTrigger = true;

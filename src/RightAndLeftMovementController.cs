@@ -54,7 +54,7 @@ public class RightAndLeftMovementController : MonoBehaviour
     void OnCollisionStay2D(Collision2D coll)
     {
         // Matches any tag containing "player" in any case.
-        if (coll.gameObject.tag.ToLower().ToString().Contains("Player".ToLower()))
+        if (coll.gameObject.tag.ToLower().Contains("Player".ToLower()))
         {
             isColliding = true;
             // Parenting makes the hero follow the platform's motion; it only happens when the hero
@@ -68,7 +68,7 @@ public class RightAndLeftMovementController : MonoBehaviour
 
     void OnCollisionExit2D(Collision2D coll)
     {
-        if (coll.gameObject.tag.ToLower().ToString().Contains("Player".ToLower()))
+        if (coll.gameObject.tag.ToLower().Contains("Player".ToLower()))
         {
             isColliding = false;
             if (playerObejct.transform.parent == this.gameObject.transform)

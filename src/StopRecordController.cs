@@ -11,7 +11,7 @@ public class StopRecordController : MonoBehaviour {
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        string colliderTag = collision.gameObject.tag.ToString();
+        string colliderTag = collision.gameObject.tag;
         if (!isTrigger && colliderTag.Equals("Player_big_boss_attack_collider"))
         {
             isTrigger = true;
@@ -21,7 +21,7 @@ public class StopRecordController : MonoBehaviour {
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        string colliderTag = collision.gameObject.tag.ToString();
+        string colliderTag = collision.gameObject.tag;
         if (isTrigger && colliderTag.Equals("Player_big_boss_attack_collider"))
         {
             isTrigger = false;

@@ -11,11 +11,11 @@ public class WoodenBoxController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        sceneManger = GameObject.FindWithTag("SceneManager").GetComponent<SceneManger>() as SceneManger;
+        sceneManger = GameObject.FindWithTag("SceneManager").GetComponent<SceneManger>();
     }
 
     private void OnCollisionEnter2D(Collision2D coll) {
-        string tagName = coll.gameObject.tag.ToString();
+        string tagName = coll.gameObject.tag;
         if (tagName.Equals("Ground_tag")) {
             GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
 
