@@ -20,9 +20,7 @@ public class Bullet : MonoBehaviour {
     // Use this for initialization
     void Start () {
         anim = GetComponent<Animator>();
-        GameObject objectOfTagPlayer;
-        objectOfTagPlayer = GameObject.FindGameObjectWithTag("Player");
-        playerScript = objectOfTagPlayer.GetComponent<Player>();
+        playerScript = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
         
     }
 	

@@ -33,9 +33,7 @@ public class CameraFollowPlayer : MonoBehaviour
     void Start()
     {
         targetPos = transform.position;
-        GameObject gameObject;
-        gameObject = GameObject.FindWithTag("SceneManager");
-        sceneManger = gameObject.GetComponent<SceneManger>();
+        sceneManger = GameObject.FindWithTag("SceneManager").GetComponent<SceneManger>();
     }
 
     // Update is called once per frame

@@ -24,8 +24,7 @@ public class DailyGiftController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        int col = Random.Range(50,200);
-        coins = col;
+        coins = Random.Range(50,200);
         coinText.text = coins.ToString();
 
         savedCoins = Constants.GetSavedCoins();
@@ -95,12 +94,11 @@ public class DailyGiftController : MonoBehaviour {
     /// </summary>
     public void DoubleCoins()
     {
-        int col = coins;
-        col *= 2;
-        coinText.text = col.ToString();
+        int doubledCoins = coins * 2;
+        coinText.text = doubledCoins.ToString();
 
         savedCoins = Constants.GetSavedCoins();
-        savedCoins += col;
+        savedCoins += doubledCoins;
 
         PlayerPrefs.SetInt(Constants.SAVED_COINS, savedCoins);
 

@@ -378,8 +378,7 @@ public class EnemyController : MonoBehaviour
     private void removeAllCollider()
     {
         // FreezeAll also cancels the knockback velocity set just above.
-        RigidbodyConstraints2D m_RigidbodyConstraints2D = RigidbodyConstraints2D.FreezeAll;
-        body.constraints = m_RigidbodyConstraints2D;
+        body.constraints = RigidbodyConstraints2D.FreezeAll;
         Collider2D[] childrenColliders = gameObject.GetComponentsInChildren<Collider2D>();
         foreach (Collider2D collider in childrenColliders)
         {

@@ -18,7 +18,6 @@ public class GameLevelModel
     public string getLevelData(string levelKey)
     {
         // Returns an empty string when the key has never been saved.
-        string stars = PlayerPrefs.GetString(levelKey, string.Empty);
-        return stars;
+        return PlayerPrefs.GetString(levelKey, string.Empty);
     }
 }

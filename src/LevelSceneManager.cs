@@ -63,7 +63,6 @@ public class LevelSceneManager : MonoBehaviour
         for (var i = 0; i < objectList.Count; i++)
         {
             lastLevel = i;
-            var jsonString = PlayerPrefs.GetString(i.ToString());
             
             // Only a saved value of 1, 2 or 3 changes the button; any other number leaves it as
             // laid out in the scene, and a non-numeric value makes int.Parse throw.

@@ -105,11 +105,9 @@ public class RangedEnemyController : MonoBehaviour
         // requirement of the prefab.
         hurtAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name == "HurtRanged").length;
         deadAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name == "DieRanged").length;
-
-        float enemyAnimationTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name == "DieRanged").length;
         // The shot leaves a quarter of the way through the die clip's length, timed from the
         // moment the attack starts.
-        fireTime = enemyAnimationTime / 4;
+        fireTime = deadAnimTime / 4;
 
         zombieSprites = gameObject.GetComponentsInChildren<SpriteRenderer>();
         listZombieSprites = zombieSprites.OfType<SpriteRenderer>().ToList();
@@ -433,9 +431,7 @@ public class RangedEnemyController : MonoBehaviour
 
     void removeAllCollider()
     {
-        RigidbodyConstraints2D freezeConstriant = new RigidbodyConstraints2D();
-        freezeConstriant = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezePositionY;
-        this.body.constraints = freezeConstriant;
+        this.body.constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezePositionY;
         Collider2D[] colliderArray = gameObject.GetComponentsInChildren<Collider2D>();
         foreach (Collider2D collider in colliderArray)
         {

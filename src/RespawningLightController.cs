@@ -14,7 +14,6 @@ public class RespawningLightController : MonoBehaviour
     TimeBody timeBody;
     Vector3 movingPosition;
     Rigidbody2D body;
-    RigidbodyConstraints2D rigidbodyConstraints2;
     GameObject playerObject;
     Boolean canTrigger = false;
     Boolean isStopped = false;
@@ -72,9 +71,7 @@ public class RespawningLightController : MonoBehaviour
     }
     public void StopTheLight()
     {
-        rigidbodyConstraints2 = new RigidbodyConstraints2D();
-        rigidbodyConstraints2 = RigidbodyConstraints2D.FreezeAll;
-        body.constraints = rigidbodyConstraints2;
+        body.constraints = RigidbodyConstraints2D.FreezeAll;
         MakeTransparentImage();
         GetComponent<AudioSource>().Stop();
         if (Constants.CanPlayMusic())
