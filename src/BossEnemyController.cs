@@ -28,7 +28,7 @@ public class BossEnemyController : MonoBehaviour
     private bool isPlayerInEnemyArea, tooClose;//safety checks
     private int enemyHealth = 100;//safet check while enemy is attacking
     private bool isDead;//identify the zombie is dead, else is player is not visisble to zombie the state of the zombie is set to dead, zomebie life is zero now happen in bullet tree script
-    private float hurtAnimTime, deadAnimTime, hurtPosition = 2f, playerDistance = 8;//identify the hurt and death aniamation loop time
+    private float hurtAnimTime, deadAnimTime, hurtPushSpeed = 2f, playerDistance = 8;//identify the hurt and death aniamation loop time
     private SpriteRenderer[] zombieSprites;//zombie color incrementation variable list for changing color on death animation play until full transparent
     private List<SpriteRenderer> listZombieSprites;//zombie color incrementation variable list for changing color on death animation play until full transparent to convert from array into a list
     private int colorCounter;//incremnets the color animation loop
@@ -236,10 +236,10 @@ public class BossEnemyController : MonoBehaviour
     //reduce the count of the enemy health on the gun shooting
     public void ReduceEnemyHealth(float bulletHitCount, Vector2 point)
     {
-        // The integer Random.Range excludes its maximum, so space is 1..6 and only 1..3 spawn
+        // The integer Random.Range excludes its maximum, so bloodAmount is 1..6 and only 1..3 spawn
         // blood. Together with bloodchance (0..3, sprays only on 2), a hit averages 0.25 hurtBlood
         // instances.
-        int space = Random.Range(1, 7);
+        int bloodAmount = Random.Range(1, 7);
         Vector3 hitPoint;
 
         //set the location randomly
@@ -252,7 +252,7 @@ public class BossEnemyController : MonoBehaviour
 
         if (bloodchance == 2)
         {
-            switch (space)
+            switch (bloodAmount)
             {
                 case 1:
                     Instantiate(hurtBlood, hitPoint, Quaternion.identity);
@@ -276,18 +276,18 @@ public class BossEnemyController : MonoBehaviour
         // is offset 1.3 units left when facing left and 2 units right otherwise.
         if (playerController.combatState != Player.CombatStates.melee)
         { 
-            int bloodObject = Random.Range(0, hurtBloodList.Count());
+            int bloodIndex = Random.Range(0, hurtBloodList.Count());
             if (isLeft)
             {
-                GameObject list = Instantiate(hurtBloodList[bloodObject], new Vector3(hitPoint.x - 1.3f, hitPoint.y, hitPoint.z), Quaternion.identity);
-                list.transform.parent = this.gameObject.transform;
-                list.transform.localRotation = Quaternion.AngleAxis(180, Vector3.up);
+                GameObject blood = Instantiate(hurtBloodList[bloodIndex], new Vector3(hitPoint.x - 1.3f, hitPoint.y, hitPoint.z), Quaternion.identity);
+                blood.transform.parent = this.gameObject.transform;
+                blood.transform.localRotation = Quaternion.AngleAxis(180, Vector3.up);
             }
             else
             {
-                GameObject list = Instantiate(hurtBloodList[bloodObject], new Vector3(hitPoint.x + 2, hitPoint.y, hitPoint.z), Quaternion.identity);
-                list.transform.parent = this.gameObject.transform;
-                list.transform.localRotation = Quaternion.AngleAxis(0, Vector3.up);
+                GameObject blood = Instantiate(hurtBloodList[bloodIndex], new Vector3(hitPoint.x + 2, hitPoint.y, hitPoint.z), Quaternion.identity);
+                blood.transform.parent = this.gameObject.transform;
+                blood.transform.localRotation = Quaternion.AngleAxis(0, Vector3.up);
             }
         }
 
@@ -305,27 +305,27 @@ public class BossEnemyController : MonoBehaviour
      }
 
     //check the health of the zombie against the bullet hit
-    public void PlayerEnemyHurtAnimation(int health)
+    public void PlayerEnemyHurtAnimation(int damage)
     {
         if (!isDead)
         {
             // With 100 health and 10 per hurt, nine hurts leave 10. On the tenth, 10 < 10 is
             // false, so the boss dies.
-            if (health < enemyHealth)
+            if (damage < enemyHealth)
             {
                 isHurt = true;
                 // The knockback pushes away from the facing: a boss facing left is pushed right.
                 if (isLeft)
-                    body.velocity = new Vector2(hurtPosition, 0);
+                    body.velocity = new Vector2(hurtPushSpeed, 0);
                 else
-                    body.velocity = new Vector2(-hurtPosition, 0);
+                    body.velocity = new Vector2(-hurtPushSpeed, 0);
                 enemyAnimator.SetBool(Constants.ENEMY_HURT_ANIM, true);
                 enemyAnimator.SetBool(Constants.ENEMEY_CAN_ATTACK_ANIM, false);
                 isAttackingPosition = false;
                 // isHurt blocks every movement branch in FixedUpdate until the hurt clip's length
                 // has passed.
                 Invoke("RemoveHurtAnim", hurtAnimTime);
-                enemyHealth -= health;
+                enemyHealth -= damage;
             }
             else
             {
@@ -333,9 +333,9 @@ public class BossEnemyController : MonoBehaviour
                 // death clip's length has passed.
                 isDead = true;
                 if (isLeft)
-                    body.velocity = new Vector2(hurtPosition, 0);
+                    body.velocity = new Vector2(hurtPushSpeed, 0);
                 else
-                    body.velocity = new Vector2(-hurtPosition, 0);
+                    body.velocity = new Vector2(-hurtPushSpeed, 0);
                 isAttackingPosition = false;
                 enemyAnimator.SetBool(Constants.ENEMY_HURT_ANIM, false);
                 enemyAnimator.SetBool(Constants.ENEMEY_CAN_ATTACK_ANIM, false);

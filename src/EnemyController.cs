@@ -34,7 +34,7 @@ public class EnemyController : MonoBehaviour
     public float playerDistance = 3.8f;
     bool tooClose;
     int enemyHealth = 100;
-    float hurtPosition = 15;
+    float hurtPushSpeed = 15;
     public ZombieShieldController shieldController;
     float hurtAnimTime, deadAnimTime;
     public List<GameObject> hurtBloodList;
@@ -61,30 +61,30 @@ public class EnemyController : MonoBehaviour
         }
 
         // The enemy type comes from the object's name, so a renamed prefab that no longer contains
-        // one of these words keeps zero animation times and the default hurtPosition of 15.
+        // one of these words keeps zero animation times and the default hurtPushSpeed of 15.
         if (gameObject.name.Contains("Unarmed"))
         {
             // First throws if the controller has no clip with this exact name.
             hurtAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="HurtUnarmed").length;
             deadAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="DieUnarmed").length;
-            hurtPosition = 2f;
+            hurtPushSpeed = 2f;
         }
         else if (gameObject.name.Contains("Crawling"))
         {
             hurtAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="HurtCrawling").length;
             deadAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="DieCrawling").length;
-            hurtPosition = 2f;
+            hurtPushSpeed = 2f;
         }
         else if (gameObject.name.Contains("Defensive"))
         {
             hurtAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="HurtDefensive").length;
             deadAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="DieDefensive").length;
-            hurtPosition = 2f;
+            hurtPushSpeed = 2f;
             playerDistance = 4f;
         }
         else if (gameObject.name.Contains("Melee"))
         {
-            hurtPosition = 2f;
+            hurtPushSpeed = 2f;
             hurtAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="HurtMelee").length;
             deadAnimTime = enemyAnimator.runtimeAnimatorController.animationClips.First(x => x.name =="DieMelee").length;
         }
@@ -282,10 +282,9 @@ public class EnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// health is the damage dealt, not the remaining health. A point with x of 0 falls back to
-    /// swordBloodPosition.
+    /// A point with x of 0 falls back to swordBloodPosition.
     /// </summary>
-    public void PlayEnemyHurtAnimation(int health, Vector2 point)
+    public void PlayEnemyHurtAnimation(int damage, Vector2 point)
     {
         if (!isDead)
         {
@@ -319,22 +318,22 @@ public class EnemyController : MonoBehaviour
             GameObject damagedEnemyText = Instantiate(damagedText, bloodPosition, Quaternion.identity);
             damagedEnemyText.GetComponent<MeshRenderer>().sortingLayerName = "Default";
             damagedEnemyText.GetComponent<MeshRenderer>().sortingOrder = 20;
-            damagedEnemyText.GetComponent<TextMesh>().text = "-" + health.ToString();
+            damagedEnemyText.GetComponent<TextMesh>().text = "-" + damage.ToString();
 
             // Damage below the remaining health only hurts; otherwise the enemy dies. For example,
             // 100 health and a hit of 40 leaves 60; a following hit of 60 kills.
-            if (health < enemyHealth)
+            if (damage < enemyHealth)
             {
                 isHurt = true;
                 if (isLeft)
                 {
-                    // Knockback goes opposite the facing direction: hurtPosition units per second,
+                    // Knockback goes opposite the facing direction: hurtPushSpeed units per second,
                     // away from the direction the enemy is walking.
-                    this.body.velocity = new Vector2(hurtPosition, 0);
+                    this.body.velocity = new Vector2(hurtPushSpeed, 0);
                 }
                 else
                 {
-                    this.body.velocity = new Vector2(-hurtPosition, 0);
+                    this.body.velocity = new Vector2(-hurtPushSpeed, 0);
                 }
                 enemyAnimator.SetBool(Constants.ENEMY_HURT_ANIM, true);
                 enemyAnimator.SetBool(Constants.ENEMEY_CAN_ATTACK_ANIM, false);
@@ -342,18 +341,18 @@ public class EnemyController : MonoBehaviour
                 // isHurt is cleared after the hurt clip's length, which blocks movement and attack
                 // until then.
                 Invoke("RemoveHurtAnim", hurtAnimTime);
-                enemyHealth -= health;
+                enemyHealth -= damage;
             }
             else
             {
                 isDead = true;
                 if (isLeft)
                 {
-                    this.body.velocity = new Vector2(hurtPosition, 0);
+                    this.body.velocity = new Vector2(hurtPushSpeed, 0);
                 }
                 else
                 {
-                    this.body.velocity = new Vector2(-hurtPosition, 0);
+                    this.body.velocity = new Vector2(-hurtPushSpeed, 0);
                 }
                 isAttackingPosition = false;
                 enemyAnimator.SetBool(Constants.ENEMY_HURT_ANIM, false);

@@ -72,9 +72,9 @@ public class LevelShowController : MonoBehaviour
             canShowSecondImage = false;
         } else {
             levelShowAnimator.SetBool(CAN_SHOW_TWO_NUMBERS, true);
-            var num = level.ToString().ToList();
-            firstNumber = (int) char.GetNumericValue(num[0]);
-            secondNumber = (int) char.GetNumericValue(num[1]);
+            var digits = level.ToString().ToList();
+            firstNumber = (int) char.GetNumericValue(digits[0]);
+            secondNumber = (int) char.GetNumericValue(digits[1]);
             SetNumbmerSprite(firstImage, firstNumber);
             SetNumbmerSprite(secondImage, secondNumber);
             canShowSecondImage = true;

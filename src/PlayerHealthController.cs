@@ -25,11 +25,11 @@ public class PlayerHealthController : MonoBehaviour
         playerScript = GetComponent<Player>();
     }
 
-    public void DecreasePlayerHealth(float health, Boolean isleft)
+    public void DecreasePlayerHealth(float damage, Boolean isleft)
     {
         // Example: from 1.0, four hits of 0.25 leave 0.0, and the fourth one plays death instead
         // of hurt.
-        sliderValue -= health;
+        sliderValue -= damage;
         healthSlider.value = sliderValue;
         if (sliderValue > 0)
         {
@@ -47,9 +47,9 @@ public class PlayerHealthController : MonoBehaviour
     /// Same bookkeeping as an ordinary hit but with the big hit animation; death here plays no
     /// death sound.
     /// </summary>
-    public void BossHit(float health, Boolean isLeft)
+    public void BossHit(float damage, Boolean isLeft)
     {
-        sliderValue -= health;
+        sliderValue -= damage;
         healthSlider.value = sliderValue;
         if (sliderValue > 0)
         {
@@ -71,9 +71,9 @@ public class PlayerHealthController : MonoBehaviour
         playerScript.PlayDeadAnimationWithLava();
     }
 
-    public void DecreaseHealthOnChainAndSawHit(Boolean isLeft, float health)
+    public void DecreaseHealthOnChainAndSawHit(Boolean isLeft, float damage)
     {
-        sliderValue -= health;
+        sliderValue -= damage;
         healthSlider.value = sliderValue;
         if (sliderValue > 0)
         {

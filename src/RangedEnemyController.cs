@@ -53,7 +53,7 @@ public class RangedEnemyController : MonoBehaviour
     private Boolean hitAnim;
     private Rigidbody2D body;
     private float hitMultiplier;
-    float hurtPosition = 1f;
+    float hurtPushSpeed = 1f;
 
 
     private Player playerController;
@@ -342,7 +342,7 @@ public class RangedEnemyController : MonoBehaviour
         }
     }
 
-    public void PlayRangedEnemyHurtAnimation(int health, Vector2 point)
+    public void PlayRangedEnemyHurtAnimation(int damage, Vector2 point)
     {
         if (!isDead)
         {
@@ -379,24 +379,24 @@ public class RangedEnemyController : MonoBehaviour
 
             // Damage equal to or above the remaining health kills; with 100 health, one hit of 50
             // hurts and the second kills.
-            if (health < this.enemyHealth)
+            if (damage < this.enemyHealth)
             {
                 isHurt = true;
                 if (isLeft)
                 {
                     // Knocked back away from its facing: right when it faces left, left when it
                     // faces right.
-                    body.velocity = new Vector2(hurtPosition, 0);
+                    body.velocity = new Vector2(hurtPushSpeed, 0);
                 }
                 else
                 {
-                    body.velocity = new Vector2(-hurtPosition, 0);
+                    body.velocity = new Vector2(-hurtPushSpeed, 0);
                 }
                 enemyAnimator.SetBool(Constants.ENEMY_HURT_ANIM, true);
                 enemyAnimator.SetBool(Constants.ENEMEY_CAN_ATTACK_ANIM, false);
                 isAttackingPosition = false;
                 Invoke("RemoveHurtAnim", hurtAnimTime);
-                this.enemyHealth -= health;
+                this.enemyHealth -= damage;
             }
             else
             {
@@ -404,11 +404,11 @@ public class RangedEnemyController : MonoBehaviour
 
                 if (isLeft)
                 {
-                    body.velocity = new Vector2(hurtPosition, 0);
+                    body.velocity = new Vector2(hurtPushSpeed, 0);
                 }
                 else
                 {
-                    body.velocity = new Vector2(-hurtPosition, 0);
+                    body.velocity = new Vector2(-hurtPushSpeed, 0);
                 }
 
                 isAttackingPosition = false;

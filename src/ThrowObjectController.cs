@@ -6,10 +6,10 @@ public class ThrowObjectController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         //direction from the throw angle
-        Vector3 position = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
+        Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.right;
 
         //push the object along that direction
-        gameObject.GetComponent<Rigidbody2D>().AddForce(position * force);
+        gameObject.GetComponent<Rigidbody2D>().AddForce(direction * force);
     }
     private void OnTriggerEnter2D(Collider2D other)
     {

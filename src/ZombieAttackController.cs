@@ -28,7 +28,7 @@ public class ZombieAttackController : MonoBehaviour {
             && player != null
             && zombie != null)
         {
-            String thisObjectTag = collider.gameObject.tag;
+            String colliderTag = collider.gameObject.tag;
 
    
 
@@ -47,7 +47,7 @@ public class ZombieAttackController : MonoBehaviour {
             }
 
 
-            if (thisObjectTag.Equals("Player_big_boss_attack_collider"))
+            if (colliderTag.Equals("Player_big_boss_attack_collider"))
             {
                 playerHealthScript.DecreasePlayerHealth(0.1f, isPlayerFromLeft);
                 ShowPlayerHurtBlood(isPlayerFromLeft);
