@@ -142,7 +142,7 @@ public class BossEnemyController : MonoBehaviour
 							swordTrail.enabled = true;
 							if (direction.x > 0.0f) {
 								isLeft = false;
-								zombieObject.transform.localRotation = Quaternion.AngleAxis (0, Vector3.up);; 
+								zombieObject.transform.localRotation = Quaternion.AngleAxis (0, Vector3.up);
 							} else {
 								isLeft = true;
 								zombieObject.transform.localRotation = Quaternion.AngleAxis (180, Vector3.up);
@@ -222,7 +222,7 @@ public class BossEnemyController : MonoBehaviour
             if (body.velocity.x > 0)
             {
 
-                zombieObject.transform.localRotation = Quaternion.AngleAxis(0, Vector3.up); ;
+                zombieObject.transform.localRotation = Quaternion.AngleAxis(0, Vector3.up);
             }
             else if (body.velocity.x < 0)
             {
